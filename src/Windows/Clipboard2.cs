@@ -36,7 +36,7 @@ namespace Lumisoft.Windows
         {
             try
             {
-                Clipboard.SetData(DataFormats.Text, data);
+                System.Windows.Clipboard.SetData(DataFormats.Text, data);
                 return true;
             }
             catch (COMException e) when (e.ErrorCode == -2147221040)

@@ -53,6 +53,26 @@ public static class ThemeManager
     /// </summary>
     public static ReadOnlyCollection<LightweightTheme> SupportedThemes { get; private set; }
 
+    static ThemeManager()
+    {
+        office2019Themes = [ LightweightTheme.Office2019Black, LightweightTheme.Office2019Colorful, LightweightTheme.Office2019DarkGray, LightweightTheme.Office2019White, LightweightTheme.Office2019HighContrast ];
+        vs2019Themes = [ LightweightTheme.VS2019Blue, LightweightTheme.VS2019Dark, LightweightTheme.VS2019Light ];
+        win10Themes = [ LightweightTheme.Win10Dark, LightweightTheme.Win10Light ];
+        win11Themes = [ LightweightTheme.Win11Dark, LightweightTheme.Win11Light ];
+        allThemes = [ .. office2019Themes, .. vs2019Themes, .. win10Themes, .. win11Themes ];
+
+        Office2019Themes = Array.AsReadOnly( office2019Themes );
+        VS2019Themes = Array.AsReadOnly( vs2019Themes );
+        Win10Themes = Array.AsReadOnly( win10Themes );
+        Win11Themes = Array.AsReadOnly( win11Themes );
+        AllThemes = Array.AsReadOnly( allThemes );
+
+        // Every theme is supported until the application limits the list.
+        SetSupportedThemes( allThemes );
+
+        LightweightThemeManager.CurrentThemeChanged += (sender, e) => CurrentThemeChanged?.Invoke( sender, e );
+    }
+
     /// <summary>
     /// Gets a value that indicates whether a theme with the specified name is included in the supported theme list.
     /// </summary>
