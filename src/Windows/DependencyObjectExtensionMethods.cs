@@ -15,9 +15,9 @@ public static class DependencyObjectExtensionMethods
         // Confirm parent is valid.
         if (parent == null) yield break;
 
-        var children = VisualTreeHelper.GetChildrenCount( parent );
+        var childrenCount = VisualTreeHelper.GetChildrenCount( parent );
 
-        for (var i = 0; i < children; i++)
+        for (var i = 0; i < childrenCount; i++)
         {
             var curChild = VisualTreeHelper.GetChild( parent, i );
 
