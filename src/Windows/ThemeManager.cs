@@ -10,7 +10,7 @@ namespace Lumisoft.Windows;
 public static class ThemeManager
 {
     /// <summary>
-    /// All the theme collections are filled elsewhere in the class; IsSupported and Shift need
+    /// All the theme collections are filled in the static constructor; IsSupported and Shift need
     /// supportedThemes to be non-null.
     /// </summary>
     private static readonly LightweightTheme[] office2019Themes;
